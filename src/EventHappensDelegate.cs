@@ -1,0 +1,4 @@
+namespace RaldaNo.TelreVio
+{
+    public delegate void EventHappensDelegate();
+}

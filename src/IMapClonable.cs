@@ -1,0 +1,7 @@
+namespace RaldaNo.TelreVio
+{
+    public interface IMapClonable<T>
+    {
+        T Clone();
+    }
+}

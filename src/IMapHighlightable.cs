@@ -1,0 +1,7 @@
+namespace RaldaNo.TelreVio
+{
+    public interface IMapHighlightable
+    {
+        bool IsHighlighted { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RaldaNo.TelreVio
+{
+    /// <summary>
+    /// Item that MapIndexedList keys by ObjId.
+    /// </summary>
+    public interface IMapIndexable<TId>
+    {
+        TId ObjId { get; }
+    }
+}
