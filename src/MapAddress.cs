@@ -540,7 +540,7 @@ namespace RaldaNo.TelreVio
                 {
                     sbAddress.Append(" " + Postcode);
                 }
-                return sbAddress.ToString().TrimEnd();
+                return sbAddress.ToString().Trim();
             }
         }
 

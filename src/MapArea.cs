@@ -160,10 +160,8 @@ namespace RaldaNo.TelreVio
 
         public MapArea Size(IMapLocation newSize)
         {
-            // This adds the left-top coordinates to the existing corner rather than setting an
-            // absolute size.
-            RightBottom.Latitude += LeftTop.Latitude + newSize.Latitude;
-            RightBottom.Longitude += LeftTop.Longitude + newSize.Longitude;
+            RightBottom.Latitude = LeftTop.Latitude + newSize.Latitude;
+            RightBottom.Longitude = LeftTop.Longitude + newSize.Longitude;
             return this;
         }
         /// <summary>
@@ -257,7 +255,7 @@ namespace RaldaNo.TelreVio
 
         public bool HasInside(PointF point)
         {
-            return point.X < Top && point.Y > Bottom && point.X > Left && point.Y < Right;
+            return point.Y < Top && point.Y > Bottom && point.X > Left && point.X < Right;
         }
 
         public bool IsEqual(MapArea loc)

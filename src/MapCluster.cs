@@ -43,7 +43,7 @@ namespace RaldaNo.TelreVio
             var w = 1d;
             for (int i = 1; i < points.Count; i++)
             {
-                pc = ((pc - points[i]) * (1d / (++w))) + pc;
+                pc = pc - ((pc - points[i]) * (1d / (++w)));
             }
 
             Center = pc;
@@ -56,7 +56,7 @@ namespace RaldaNo.TelreVio
             var w = 1d;
             for (int i = 1; i < points.Count; i++)
             {
-                pc = pc.Remove(points[i]) * (1d / (++w)) + pc;
+                pc = pc - pc.Remove(points[i]) * (1d / (++w));
             }
 
             Center = pc;
@@ -68,38 +68,38 @@ namespace RaldaNo.TelreVio
             // Weight is updated first, so the step is weight divided by the new total: adding
             // weight 1 to a cluster of weight 1 uses a factor of 1/2.
             Weight += weight;
-            Center = ((Center - point) * (weight / Weight)) + Center;
+            Center = Center - ((Center - point) * (weight / Weight));
         }
 
         public void AddPoint(IMapLocation point, double weight = 1)
         {
             Weight += weight;
-            Center = (Center.Remove(point) * (weight / Weight)) + Center;
+            Center = Center - (Center.Remove(point) * (weight / Weight));
         }
 
         public void AddPoint(double latitude, double longitude, double weight = 1)
         {
             Weight += weight;
-            Center = (Center.Remove(latitude, longitude) * (weight / Weight)) + Center;
+            Center = Center - (Center.Remove(latitude, longitude) * (weight / Weight));
         }
 
         public void RemovePoint(DoublePoint point, double weight = 1)
         {
             // Weight drops before the ratio is taken; removing all of it divides by zero.
             Weight -= weight;
-            Center = ((Center - point) * (weight / Weight)) - Center;
+            Center = Center + ((Center - point) * (weight / Weight));
         }
 
         public void RemovePoint(IMapLocation point, double weight = 1)
         {
             Weight -= weight;
-            Center = (Center.Remove(point) * (weight / Weight)) - Center;
+            Center = Center + (Center.Remove(point) * (weight / Weight));
         }
 
         public void RemovePoint(double latitude, double longitude, double weight = 1)
         {
             Weight -= weight;
-            Center = (Center.Remove(latitude, longitude) * (weight / Weight)) - Center;
+            Center = Center + (Center.Remove(latitude, longitude) * (weight / Weight));
         }
 
         public override string ToString()
