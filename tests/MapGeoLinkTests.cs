@@ -23,5 +23,18 @@ namespace RaldaNo.TelreVio.Tests
             Assert.InRange(image[0].Y, 99, 101);
             Assert.True(MapTools.GetDirectDistance(point.Y, point.X, back[0].Y, back[0].X, MapDistanceUnitsEnum.Meter) < 1);
         }
+
+        [Fact]
+        public void LinksOnOneLine_GiveTheDefaultPointInPlace()
+        {
+            var links = new List<MapGeoLink> { new MapGeoLink(0, 0, -33.87, 151.21), new MapGeoLink(0, 100, -33.87, 151.22), new MapGeoLink(0, 200, -33.87, 151.23) };
+            var points = new List<MapPoint2D> { new MapPoint2D(-33.86, 151.215), new MapPoint2D(-33.88, 151.225) };
+
+            var image = MapGeoLink.LatLonsToImagePoints(links, points);
+
+            Assert.Equal(new[] { new MapPoint2D(), new MapPoint2D() }, image);
+            Assert.Empty(MapGeoLink.ImagePointsToLatLons(links.GetRange(0, 2), points));
+            Assert.Empty(MapGeoLink.LatLonsToImagePoints(links, new List<MapPoint2D>()));
+        }
     }
 }
