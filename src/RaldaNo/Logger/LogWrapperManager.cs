@@ -7,7 +7,7 @@ namespace RaldaNo.Logger
   {
     /// <summary>
     /// A wrapper around the log4net logger named after the type; the library ships no log
-    /// configuration, so the caller's decides where the output goes.
+    /// configuration, so the calling program decides where the output goes.
     /// </summary>
     public static ILogWrapper GetLogWrapper(Type type)
     {
