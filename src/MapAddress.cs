@@ -251,10 +251,11 @@ namespace RaldaNo.TelreVio
             }
         }
         /// <summary>
-        /// True when any street-level part is set; ToString then lists the parts instead of using
-        /// the AddressLine containment checks.
+        /// True when unit, street number or street type is set; ToString then lists the parts
+        /// instead of using the AddressLine containment checks, which a line that sits whole in
+        /// StreetName needs.
         /// </summary>
-        protected virtual bool IsParsed => !string.IsNullOrEmpty(Unit) || !string.IsNullOrEmpty(StreetNumber) || !string.IsNullOrEmpty(StreetName) || !string.IsNullOrEmpty(StreetType);
+        protected virtual bool IsParsed => !string.IsNullOrEmpty(Unit) || !string.IsNullOrEmpty(StreetNumber) || !string.IsNullOrEmpty(StreetType);
         /// <summary>
         /// Whitespace-only parts count as empty; coordinates, StateName and CountryName are not
         /// considered.
@@ -336,8 +337,6 @@ namespace RaldaNo.TelreVio
                 return;
             }
 
-            // StateName, CountryName, MapArea and both positions are not copied, so Clone loses
-            // them.
             Unit = address.Unit;
             StreetNumber = address.StreetNumber;
             StreetName = address.StreetName;
@@ -351,6 +350,16 @@ namespace RaldaNo.TelreVio
             Longitude = address.Longitude;
             Probability = address.Probability;
             IsUserAddress = address.IsUserAddress;
+            // StateName, CountryName, MapArea and both positions come only with a MapAddress; the
+            // area and positions are copied, so moving them leaves the source unchanged.
+            if (address is MapAddress mapAddress)
+            {
+                StateName = mapAddress.StateName;
+                CountryName = mapAddress.CountryName;
+                MapArea = mapAddress.MapArea?.Duplicate();
+                NavigationPosition = mapAddress.NavigationPosition?.Clone() as MapLocation;
+                DisplayPosition = mapAddress.DisplayPosition?.Clone() as MapLocation;
+            }
 
             if (normalize) Normalize();
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.Serialization;
 
 namespace RaldaNo.TelreVio
@@ -83,7 +84,7 @@ namespace RaldaNo.TelreVio
 
         /// <summary>
         /// Expects "left,top,right,bottom"; extra values are ignored, and null is returned for
-        /// fewer than four or for unparsable numbers. Parsing uses the current culture.
+        /// fewer than four or for unparsable numbers. Numbers take a dot as the decimal separator.
         /// </summary>
         public static MapArea ConvertFromString(string commaDelimString)
         {
@@ -94,10 +95,10 @@ namespace RaldaNo.TelreVio
 
             try
             {
-                var left = Convert.ToDouble(points[0]);
-                var top = Convert.ToDouble(points[1]);
-                var right = Convert.ToDouble(points[2]);
-                var bottom = Convert.ToDouble(points[3]);
+                var left = Convert.ToDouble(points[0], CultureInfo.InvariantCulture);
+                var top = Convert.ToDouble(points[1], CultureInfo.InvariantCulture);
+                var right = Convert.ToDouble(points[2], CultureInfo.InvariantCulture);
+                var bottom = Convert.ToDouble(points[3], CultureInfo.InvariantCulture);
                 return new MapArea(left, top, right, bottom);
             }
             catch { return null; }
@@ -218,7 +219,8 @@ namespace RaldaNo.TelreVio
         /// <returns></returns>
         public bool Intersects(MapArea rect)
         {
-            // Checks each corner of either area for containment; strict comparisons mean shared
+            // Checks each corner of either area for containment, then whether the spans overlap on
+            // both axes, which catches crossing and equal areas; strict comparisons mean shared
             // edges do not count as overlap.
             if (HasInside(rect.LeftTop)) return true;
             if (HasInside(rect.Top, rect.Right)) return true;
@@ -230,7 +232,7 @@ namespace RaldaNo.TelreVio
             if (rect.HasInside(RightBottom)) return true;
             if (rect.HasInside(Bottom, Left)) return true;
 
-            return false;
+            return Left < rect.Right && rect.Left < Right && Bottom < rect.Top && rect.Bottom < Top;
         }
         /// <summary>
         /// Returns True if the given point located inside this rect

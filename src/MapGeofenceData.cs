@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using RaldaNo.TelreVio.Tools;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -164,6 +165,8 @@ namespace RaldaNo.TelreVio
         {
             if (Items == null)
                 Items = new List<IMapLocation>();
+            else
+                Items.Clear();
 
             if (String.IsNullOrEmpty(wkt))
                 return;
@@ -191,7 +194,7 @@ namespace RaldaNo.TelreVio
                     // WKT lists longitude first, so the next number is the latitude and the
                     // current one the longitude. A trailing unpaired number makes Convert throw on
                     // the empty NextMatch value.
-                    Items.Add(new MapLocation(Convert.ToDouble(m.NextMatch().Value), Convert.ToDouble(m.Value)));
+                    Items.Add(new MapLocation(Convert.ToDouble(m.NextMatch().Value, CultureInfo.InvariantCulture), Convert.ToDouble(m.Value, CultureInfo.InvariantCulture)));
                     // Skip both numbers of the pair just consumed.
                     m = m.NextMatch().NextMatch();
                 } catch (Exception e) {
@@ -214,11 +217,11 @@ namespace RaldaNo.TelreVio
 
             foreach (IMapLocation item in Items)
             {
-                sb.AppendFormat("{0} {1},", item.Longitude, item.Latitude);
+                sb.AppendFormat(CultureInfo.InvariantCulture, "{0} {1},", item.Longitude, item.Latitude);
             }
-            // WKT rings must be closed, so the first vertex is written again. Numbers use the
-            // current culture's formatting.
-            sb.AppendFormat("{0} {1})", Items[0].Longitude, Items[0].Latitude);
+            // WKT rings must be closed, so the first vertex is written again. Numbers take a dot as
+            // the decimal separator, as Init reads them.
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0} {1})", Items[0].Longitude, Items[0].Latitude);
 
             return sb.ToString();
         }

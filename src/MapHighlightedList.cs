@@ -225,7 +225,6 @@ namespace RaldaNo.TelreVio
 				lock (m_SafeUpdate)
 				{
 					T CurrItem = m_List[index];
-					CurrItem.IsHighlighted = false;
 
 					if (CurrItem.Id.HasValue)
 					{
@@ -243,6 +242,7 @@ namespace RaldaNo.TelreVio
 					if (CurrItem.Id.HasValue && (value.Id.Value != CurrItem.Id.Value))
 						RemoveFromDict(CurrItem);
 
+					CurrItem.IsHighlighted = false;
 					m_List[index] = value;
 					value.IsHighlighted = true;
 

@@ -927,14 +927,16 @@ namespace RaldaNo.TelreVio
 		/// </summary>
 		public virtual void Sort()
 		{
-			m_List.Sort();
+			lock (m_SafeUpdate)
+				m_List.Sort();
 		}
 		/// <summary>
 		/// Сортировка коллекции на основе внешнего компоратора объекта
 		/// </summary>
 		public virtual void Sort(IComparer<T> comparer)
 		{
-			m_List.Sort(comparer);
+			lock (m_SafeUpdate)
+				m_List.Sort(comparer);
 		}
 
 		/// <summary>
@@ -942,7 +944,8 @@ namespace RaldaNo.TelreVio
 		/// </summary>
 		public virtual void Sort(Comparison<T> comparison)
 		{
-			m_List.Sort(comparison);
+			lock (m_SafeUpdate)
+				m_List.Sort(comparison);
 		}
 
 		/// <summary>
@@ -950,7 +953,8 @@ namespace RaldaNo.TelreVio
 		/// </summary>
 		public virtual void Sort(int index, int count, IComparer<T> comparer)
 		{
-			m_List.Sort(index, count, comparer);
+			lock (m_SafeUpdate)
+				m_List.Sort(index, count, comparer);
 		}
 
 		/// <summary>

@@ -84,8 +84,11 @@ namespace RaldaNo.TelreVio
 
 		public MapLimitedStack(ICollection collection)
 		{
-			Limit = collection.Count;
+			Limit = collection.Count > 0 ? collection.Count : -1;
 			Count = 0;
+
+			foreach (object obj in collection)
+				Push(obj);
 		}
 
 		public IEnumerator GetEnumerator()

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Runtime.Serialization;
 using RaldaNo.TelreVio.Tools;
 
@@ -90,8 +91,7 @@ namespace RaldaNo.TelreVio
         }
 
         /// <summary>
-        /// Expects "lat,lon" parsed with the current culture. In cultures that use a comma as the
-        /// decimal separator this splits the numbers wrongly.
+        /// Expects "lat,lon" with a dot as the decimal separator, whatever the current culture.
         /// </summary>
         public MapLocation(String value)
         {
@@ -104,8 +104,8 @@ namespace RaldaNo.TelreVio
                 if (splittedValue.Length <= 1)
                     return;
 
-                Latitude = Convert.ToDouble(splittedValue[0]);
-                Longitude = Convert.ToDouble(splittedValue[1]);
+                Latitude = Convert.ToDouble(splittedValue[0], CultureInfo.InvariantCulture);
+                Longitude = Convert.ToDouble(splittedValue[1], CultureInfo.InvariantCulture);
 
                 // On a parse failure a latitude that was already set stays assigned even though
                 // Initialized is false.

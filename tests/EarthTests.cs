@@ -50,6 +50,7 @@ namespace RaldaNo.TelreVio.Tests
             Assert.False(new MapLocation("x,1").Initialized);
             Assert.False(new MapLocation("12").Initialized);
             Assert.True(new MapLocation("0,0").IsLocationEmpty);
+            TestCulture.CommaDecimals(() => Assert.Equal(151.25, new MapLocation("-33.5,151.25").Longitude));
         }
     }
 }

@@ -14,6 +14,9 @@ namespace RaldaNo.TelreVio.Tests
             Assert.Equal("3 12 Main St Richmond Victoria 3121", parsed.ToString());
             Assert.Equal("Melbourne VIC 3000", unparsed.ToString());
             Assert.Equal("Melbourne VIC 3000", unparsed.FullAddress);
+
+            var line = new MapAddress { AddressLine = "12 Main St Richmond VIC 3121", Suburb = "Richmond", State = "VIC", Postcode = "3121" };
+            Assert.Equal("12 Main St Richmond VIC 3121", line.ToString());
         }
 
         [Fact]
@@ -36,7 +39,10 @@ namespace RaldaNo.TelreVio.Tests
         [Fact]
         public void InitAndClone_CopyAndNormalize()
         {
-            var source = new MapAddress(null, false) { StreetName = " Main ", Country = "AUSTRALIA", Latitude = -37.8, Longitude = 145, Probability = 90, IsUserAddress = true, StateName = "Victoria" };
+            var source = new MapAddress(null, false) { StreetName = " Main ", Country = "AUSTRALIA", Latitude = -37.8, Longitude = 145, Probability = 90, IsUserAddress = true, StateName = "Victoria", CountryName = "Australia" };
+            source.MapArea = new MapArea(144, -37, 146, -38);
+            source.NavigationPosition = new MapLocation(-37.8, 145);
+            source.DisplayPosition = new MapLocation(-37.9, 145.1);
             source.Suburb = null;
 
             var copy = (MapAddress)source.Clone();
@@ -47,7 +53,11 @@ namespace RaldaNo.TelreVio.Tests
             Assert.Equal(-37.8, copy.Latitude);
             Assert.Equal(90, copy.Probability);
             Assert.True(copy.IsUserAddress);
-            Assert.Equal("", copy.StateName);
+            Assert.Equal("Victoria", copy.StateName);
+            Assert.Equal("Australia", copy.CountryName);
+            Assert.True(copy.MapArea.IsEqual(source.MapArea));
+            Assert.Equal(-37.8, copy.NavigationPosition.Latitude);
+            Assert.Equal(145.1, copy.DisplayPosition.Longitude);
             Assert.Equal(" Main ", source.StreetName);
 
             copy.Init(null);

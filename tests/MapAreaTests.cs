@@ -22,6 +22,7 @@ namespace RaldaNo.TelreVio.Tests
             Assert.Null(MapArea.ConvertFromString("150,-33,152"));
             Assert.Null(MapArea.ConvertFromString("a,b,c,d"));
             Assert.Null(MapArea.ConvertFromString(""));
+            TestCulture.CommaDecimals(() => AssertCorners(MapArea.ConvertFromString("150.5,-33.25,152,-35"), 150.5, -33.25, 152, -35));
 
             var copy = area.Duplicate();
             AssertCorners(area.Move(new MapLocation(1, 2)), 152, -32, 154, -34);
@@ -82,6 +83,8 @@ namespace RaldaNo.TelreVio.Tests
             Assert.True(area.Intersects(new MapArea(151, -34, 153, -36)));
             Assert.True(area.Intersects(new MapArea(149, -32, 153, -36)));
             Assert.False(area.Intersects(new MapArea(152, -33, 154, -35)));
+            Assert.True(area.Intersects(new MapArea(150.5, -32, 151.5, -36)));
+            Assert.True(area.Intersects(area.Duplicate()));
             Assert.True(area.HasInside(-34, 151));
             Assert.False(area.HasInside(-33, 151));
             Assert.True(area.HasInside(new MapLocation(-34, 151)));

@@ -14,6 +14,7 @@ namespace RaldaNo.TelreVio.Tests
         {
             var fence = new MapGeofenceData();
             fence.Init(m_Notched);
+            fence.Init(m_Notched);
 
             Assert.Equal(8, fence.VertexCount);
             Assert.True(fence.PointInGeofence(0.5, 0.5));
@@ -30,6 +31,11 @@ namespace RaldaNo.TelreVio.Tests
 
         [Fact]
         public void Wkt_RoundTripsWithAndWithoutLabel()
+        {
+            TestCulture.CommaDecimals(WktRoundTrip);
+        }
+
+        private static void WktRoundTrip()
         {
             var fence = new MapGeofenceData();
             fence.Init("(151.2 -33.8, 151.3 -33.8, 151.25 -33.9)");

@@ -23,6 +23,15 @@ namespace RaldaNo.TelreVio.Tests
             stack.Clear();
             Assert.Equal(0, stack.Count);
             Assert.Empty(stack.Cast<object>());
+
+            var copied = new MapLimitedStack(new[] { "a", "b" });
+            Assert.Equal("b", copied.Peek());
+            copied.Push("c");
+            Assert.Equal(new object[] { "b", "c" }, copied.Cast<object>());
+
+            var fromEmpty = new MapLimitedStack(new string[0]);
+            fromEmpty.Push("a");
+            Assert.Equal(1, fromEmpty.Count);
         }
 
         [Fact]
