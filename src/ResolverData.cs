@@ -15,8 +15,8 @@ namespace RaldaNo.TelreVio
     /// </summary>
     public class ResolverData
     {
-        private static readonly Regex m_RegexСountryLong;
-        private static readonly Regex m_RegexСountryAll;
+        private static readonly Regex m_RegexCountryLong;
+        private static readonly Regex m_RegexCountryAll;
 
         /// <summary>
         /// The tables are built here rather than in field initializers. m_StreetTypes must be
@@ -28,7 +28,7 @@ namespace RaldaNo.TelreVio
             // must also be a key in m_Countries, or SimplifyStates leaves the line unchanged. The
             // pattern is case-sensitive and anchored with $, so it only ever looks at the end of a
             // line.
-            m_RegexСountryLong = new Regex(
+            m_RegexCountryLong = new Regex(
                 "\\b(" +
                 "NEW SOUTH WALES|QUEENSLAND|VICTORIA|"+
                 "TASMANIA|SOUTH AUSTRALIA|"+
@@ -38,7 +38,7 @@ namespace RaldaNo.TelreVio
             // Full names and abbreviations, used to strip a trailing state or country. Only the
             // one match that ends the line goes: "10 MAIN ST SYDNEY NSW" loses "NSW", but a state
             // written earlier in the line stays.
-            m_RegexСountryAll = new Regex(
+            m_RegexCountryAll = new Regex(
                 "\\b(" +
                 "NEW SOUTH WALES|NSW|QUEENSLAND|QLD|VICTORIA|VIC|"+
                 "TASMANIA|TAS|SOUTH AUSTRALIA|SA|"+
@@ -483,9 +483,9 @@ namespace RaldaNo.TelreVio
         {
             // NSW, QLD, VIC, TAS, SA, NT, ACT, WA
             if (remove)
-                return m_RegexСountryAll.Replace(addrLine, string.Empty).TrimEnd(AddressResolverHelper.WordDelimiters);
+                return m_RegexCountryAll.Replace(addrLine, string.Empty).TrimEnd(AddressResolverHelper.WordDelimiters);
                 
-            Match m = m_RegexСountryLong.Match(addrLine);
+            Match m = m_RegexCountryLong.Match(addrLine);
             // The ContainsKey check keeps the next line from failing when a pattern alternative is
             // missing from m_Countries.
             if (!m.Success || !m_Countries.ContainsKey(m.ToString())) return addrLine;
