@@ -147,9 +147,9 @@ namespace RaldaNo.TelreVio
             get { return m_Latitude; }
             set
             {
-                // Boxed Equals treats NaN as equal to NaN, so writing NaN over NaN raises no
-                // change event, which == would not do.
-                if (((object)m_Latitude).Equals((object)value)) return;
+                // Equals treats NaN as equal to NaN, so writing NaN over NaN raises no change
+                // event, which == would not do.
+                if (m_Latitude.Equals(value)) return;
                 m_Latitude = value;
                 OnPropertyChanged("Latitude");
             }
@@ -160,7 +160,7 @@ namespace RaldaNo.TelreVio
             get { return m_Longitude; }
             set
             {
-                if (((object)m_Longitude).Equals((object)value)) return;
+                if (m_Longitude.Equals(value)) return;
                 m_Longitude = value;
                 OnPropertyChanged("Longitude");
             }
@@ -181,7 +181,7 @@ namespace RaldaNo.TelreVio
         {
             // Empty when either coordinate is NaN, or when both are exactly zero; the point 0,0 is
             // treated as unset.
-            get { return double.IsNaN(Latitude) || double.IsNaN(Longitude) || ((object)Latitude).Equals((object)0d) && ((object)Longitude).Equals((object)0d); }
+            get { return double.IsNaN(Latitude) || double.IsNaN(Longitude) || Latitude.Equals(0d) && Longitude.Equals(0d); }
         }
 
         public MapLocation NavigationPosition

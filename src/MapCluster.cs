@@ -17,12 +17,12 @@ namespace RaldaNo.TelreVio
 
         public double Weight { get; private set; }
 
-        public bool IsLocationEmpty { get { return double.IsNaN(Latitude) || double.IsNaN(Longitude) || ((object)Latitude).Equals(0d) && ((object)Longitude).Equals(0d); } }
+        public bool IsLocationEmpty { get { return double.IsNaN(Latitude) || double.IsNaN(Longitude) || Latitude.Equals(0d) && Longitude.Equals(0d); } }
 
         /// <summary>
         /// Empty when the sum is zero, so a cluster whose values cancel out also counts as empty.
         /// </summary>
-        public bool IsEmpty => (Center.X + Center.Y + Weight).Equals((object)0d);
+        public bool IsEmpty => (Center.X + Center.Y + Weight).Equals(0d);
 
         /// <summary>
         /// Arguments go to DoublePoint in latitude, longitude order.

@@ -73,11 +73,11 @@ namespace RaldaNo.TelreVio
                 Double dist2 = MapTools3D.Distance(point, b2Im);
                 Double dist3 = MapTools3D.Distance(point, b3Im);
 
-                MapAccuracyPoint3D[] resultPoint = MapTools3D.Trilaterate(new MapSphere((MapPoint3D)b1Cart, dist1), new MapSphere((MapPoint3D)b2Cart, dist2), new MapSphere((MapPoint3D)b3Cart, dist3), true, true);
+                MapAccuracyPoint3D[] resultPoint = MapTools3D.Trilaterate(new MapSphere(b1Cart, dist1), new MapSphere(b2Cart, dist2), new MapSphere(b3Cart, dist3), true, true);
 
                 // If trilateration yields no solution, a default (0,0) point is added so the
                 // output stays index-aligned with the input.
-                MapCartesian resultCart = resultPoint == null || resultPoint.Length == 0 ? null : new MapCartesian((MapPoint3D)resultPoint[0], MapDistanceUnitsEnum.Meter);
+                MapCartesian resultCart = resultPoint == null || resultPoint.Length == 0 ? null : new MapCartesian(resultPoint[0], MapDistanceUnitsEnum.Meter);
 
                 result.Add(resultCart == null ? new MapPoint2D() : new MapPoint2D(resultCart.Latitude, resultCart.Longitude));
             }

@@ -851,7 +851,7 @@ namespace RaldaNo.TelreVio
 		{
 			lock (m_SafeUpdate)
 			{
-				List<T> SearchResult = (List<T>)FindAll(match);
+				List<T> SearchResult = FindAll(match);
 
 				if (SearchResult.Count > 0)
 					RemoveRange(SearchResult);
