@@ -17,9 +17,9 @@ namespace RaldaNo.TelreVio
     [DebuggerDisplay("MapAddress [{Probability}]: {FullAddress} ({Latitude.ToString(\"000.#####\")}, {Longitude.ToString(\"000.#####\")})")]
     public class MapAddress : IMapAddress, IMapLocation, IComparable, IMapClonable<IMapAddress>, IPropertyAccessor, INotifyPropertyChanged
     {
-        #region Records
+        #region Events
         public event PropertyChangedEventHandler PropertyChanged;
-        #endregion Records
+        #endregion Events
 
         #region Properties
 

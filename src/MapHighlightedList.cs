@@ -96,9 +96,9 @@ namespace RaldaNo.TelreVio
 				{
 					if (Item.Id.HasValue && ContainsKey(Item))
 					{
-						T NewItem = m_Dict[Item.Id.Value];
+						T OldItem = m_Dict[Item.Id.Value];
 
-						NewItem.IsHighlighted = false;
+						OldItem.IsHighlighted = false;
 						m_List.Remove(m_Dict[Item.Id.Value]);
 					}
 

@@ -305,14 +305,12 @@ namespace RaldaNo.TelreVio
 		/// </summary>
 		public T GetById(object obj)
 		{
-			T Result =
+			return
 				obj is T Item
 				? GetById(Item)
 				: obj is TId Id
 				? GetById(Id)
 				: default(T);
-
-			return Result;
 		}
 
 		/// <summary>
